@@ -444,6 +444,10 @@ namespace PrepareForGame
             Save, Restore
         }
 
+        private enum Errors
+        {
+        }
+
         public enum RootKey
         {
             CurrentUser, LocalMachine, LocalMachineWow
