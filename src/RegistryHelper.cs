@@ -116,13 +116,13 @@ namespace PrepareForGame
             ResetError();
             String sOutput = String.Empty;
             RegistryKey opened = OpenKey(Key, Subkey, true);
-            if (opened != null)
+            if ((opened != null) && (opened.GetValue(Value) != null))
             {
                 sOutput = opened.GetValue(Value).ToString();
             }
             else
             {
-                // This marks a missing key as an error but leaves ErrorNumber at 0 and
+                // This marks a missing key or value as an error but leaves ErrorNumber at 0 and
                 // ErrorMessage empty.
                 bErrorOcurred = true;
             }
