@@ -2506,12 +2506,12 @@ namespace PrepareForGame
               // Log the operation.
               EventLogMessage = LOG_VERBOSE_CHANGESERVICESTARTMODE_REGISTRY;
 
-              // Change the start mode through the registry.
+              // Change the start mode through the registry, to the mode ChangeStartMode was given.
               RegistryHelper.SetValue(RegistryHelper.RootKey.LocalMachine,
                                       sRegKey,
                                       Program.WORD_START_CAMEL,
                                       RegistryValueKind.DWord,
-                                      sStartMode);
+                                      this.GetStringFromStartModeEnum(this.GetStartModeFromString(sStartMode)));
 
               // Check for any errors.
               if(RegistryHelper.ErrorOcurred)
@@ -2847,6 +2847,7 @@ namespace PrepareForGame
              + Program.CHAR_COLON
              + Program.CHAR_SPACE
              + Number.ToString()
+             + Environment.NewLine
              + Program.WORD_ERROR_CAMEL
              + Program.CHAR_SPACE
              + "Message"
