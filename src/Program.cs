@@ -2676,8 +2676,19 @@ namespace PrepareForGame
           // Iterate currently running processes.
           foreach (Process p in arrProcesses)
           {
+            // A process that ended after the list was taken has no name left to read.
+            string sProcessName;
+            try
+            {
+              sProcessName = p.ProcessName;
+            }
+            catch (InvalidOperationException)
+            {
+              continue;
+            }
+
             // Log.
-            this.EventLogMessage = Program.LOG_VERBOSE_PROCESSES_CHECKING + p.ProcessName;
+            this.EventLogMessage = Program.LOG_VERBOSE_PROCESSES_CHECKING + sProcessName;
 
             // Initialize the flag.
             bFound = false;
@@ -2686,7 +2697,7 @@ namespace PrepareForGame
             for (int i = 0; i < arrProcessesExcluded.Length; i++)
             {
               // Find the process in the array.
-              bFound = (p.ProcessName == arrProcessesExcluded[i].ToString());
+              bFound = (sProcessName == arrProcessesExcluded[i].ToString());
 
               // Check whether the process was found.
               if(bFound)
