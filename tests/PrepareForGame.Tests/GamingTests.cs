@@ -15,7 +15,7 @@ namespace PrepareForGame.Tests
     /// A seeded host with a user Run entry, a service the gaming list does not name and a task
     /// user, taken through option 1 with /v.
     /// </summary>
-    static Host.Run GoingToPlay(Host Host)
+    static void GoingToPlay(Host Host)
     {
       Host.Seed();
       Host.SetValue(Host.CurrentUser(Host.RUN), "Chat", "string", @"C:\chat.exe");
@@ -28,8 +28,9 @@ namespace PrepareForGame.Tests
       oRun.Send("n");
       oRun.Finish();
       Assert.Equal(0, oRun.ExitCode);
-      return oRun;
     }
+
+    static string[] Stops(Host Host) => Host.Record("stopped").Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
     static string Start(Host Host, string Service) => Host.Values(Host.LocalMachine(Host.SERVICES + @"\" + Service))["Start"];
 
@@ -112,13 +113,13 @@ namespace PrepareForGame.Tests
       string sLoop = "while :; do sleep 0.01 & done; : " + Environment.ProcessId;
       Host.Run oRun = oHost.Start("bash", "-c", "bash -c '" + sLoop + "' & exec mono \"$0\"", Host.Exe);
       oRun.WaitFor(() => oHost.Record("tasks/PrepareForGame") == string.Empty
-                         && oHost.Record("stopped").Split('\n', StringSplitOptions.RemoveEmptyEntries).Length == 7);
+                         && Stops(oHost).Length == 7);
       Assert.DoesNotContain(Directory.GetDirectories("/proc"), d => File.Exists(d + "/cmdline") && File.ReadAllText(d + "/cmdline") == "bash\0-c\0" + sLoop + "\0");
       oRun.Send("");
       oRun.Finish();
 
       Assert.Equal(new[] { "bthserv", "diagtrack", "fax", "mapsbroker", "spooler", "sysmain", "wsearch" },
-                   oHost.Record("stopped").Split('\n', StringSplitOptions.RemoveEmptyEntries).OrderBy(s => s));
+                   Stops(oHost).OrderBy(s => s));
       Assert.Equal("0", Host.Values(oHost.CurrentUser(Host.SETTINGS))["StartUp"]);
       Assert.EndsWith(",PrepareForGame", Host.Values(oHost.CurrentUser(Host.SETTINGS))["ExcludedProcesses"]);
       Assert.Equal(0, oRun.ExitCode);
