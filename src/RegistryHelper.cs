@@ -228,12 +228,15 @@ namespace PrepareForGame
 
         public static void SetValue(RootKey Key, String SubKey, String ValueName, RegistryValueKind ValueKind, String Value)
         {
-            // A key that cannot be opened for writing, whether missing or refused, is handled
-            // through CreateValue.
+            // A missing key is created through CreateValue. A key refused for writing keeps
+            // OpenKey's error and is not written.
             RegistryKey opened = OpenKey(Key, SubKey, false);
             if (opened == null)
             {
-                CreateValue(Key, SubKey, ValueName, ValueKind, Value);
+                if (!bErrorOcurred)
+                {
+                    CreateValue(Key, SubKey, ValueName, ValueKind, Value);
+                }
             }
             else
             {
