@@ -464,7 +464,7 @@ namespace PrepareForGame
                                                     + WORD_MICROSOFT_CAMEL + CHAR_BACKSLASH + WORD_WINDOWS_CAMEL + CHAR_BACKSLASH
                                                     + STRING_CURRENT_VERSION + CHAR_BACKSLASH + WORD_RUN_CAMEL;
     private const string REGISTRY_WINDOWS_VERSION_MAJOR = REGISTRY_WINDOWS_SOFTWARE + REGISTRY_WINDOWS_CURRENT_MAJOR_VERSION_PATH;
-    private const string REGISTRY_WINDOWS_VERSION_MAJOR_WOW64 = REGISTRY_WINDOWS_SOFTWARE + REGISTRY_WINDOWS_RUN_WOW64 + REGISTRY_WINDOWS_CURRENT_MAJOR_VERSION_PATH;
+    private const string REGISTRY_WINDOWS_VERSION_MAJOR_WOW64 = REGISTRY_WINDOWS_SOFTWARE + REGISTRY_WINDOWS_WOW6432NODE + REGISTRY_WINDOWS_CURRENT_MAJOR_VERSION_PATH;
     private const string REGISTRY_WINDOWS_VALUE_CURRENT_MAJOR_VERSION = WORD_CURRENT_CAMEL + "Major" + WORD_VERSION_CAMEL + WORD_NUMBER_CAMEL;
     private const string REGISTRY_WINDOWS_KEY_SERVICES = "SYSTEM" + CHAR_BACKSLASH + WORD_CURRENT_CAMEL + "Control" + WORD_SET + CHAR_BACKSLASH + WORD_SERVICES_CAMEL;
 
@@ -1241,8 +1241,8 @@ namespace PrepareForGame
                                            REGISTRY_WINDOWS_VERSION_MAJOR_WOW64,
                                            REGISTRY_WINDOWS_VALUE_CURRENT_MAJOR_VERSION);
 
-        // Store the value.
-        iVersion = int.Parse(sVersion);
+        // Store the value. A value missing here too leaves 0, which gets the version warning.
+        int.TryParse(sVersion, out iVersion);
       }
       else
       {

@@ -45,17 +45,22 @@ namespace PrepareForGame.Tests
       Assert.Contains(oVerbose.Events(), e => e.Message.Contains("StartUp = 0") && !oQuietIds.Contains(e.Id));
     }
 
-    [Fact]
-    public void AnotherWindowsVersionIsWarnedAndTheRunGoesOn()
+    [Theory]
+    [InlineData("6", "6")]
+    // No version value at all reads as 0.
+    [InlineData(null, "0")]
+    public void AnotherWindowsVersionIsWarnedAndTheRunGoesOn(string Version, string Shown)
     {
       using Host oHost = new Host();
-      Host.SetValue(oHost.LocalMachine(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"), "CurrentMajorVersionNumber", "int", "6");
+      string sKey = oHost.LocalMachine(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
+      if (Version != null) Host.SetValue(sKey, "CurrentMajorVersionNumber", "int", Version);
+      else File.Delete(Path.Combine(sKey, "values.xml"));
       Host.Run oRun = oHost.StartProgram();
       oRun.Send("2", "n");
       string sOutput = oRun.Finish().Output;
 
-      Assert.Contains(oHost.Events(), e => e.Type == 2 && e.Message.EndsWith("6"));
-      Assert.Contains("1. Going to play a Game", sOutput.Substring(sOutput.IndexOf(": 6")));
+      Assert.Contains(oHost.Events(), e => e.Type == 2 && e.Message.EndsWith(Shown));
+      Assert.Contains("1. Going to play a Game", sOutput.Substring(sOutput.IndexOf(": " + Shown)));
       Assert.Equal(0, oRun.ExitCode);
     }
 
