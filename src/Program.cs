@@ -153,8 +153,8 @@ namespace PrepareForGame
     private const string STRING_SCHTASKS_TASK_NAME = "/tn \"PrepareForGame\"";
     private const string STRING_SCHTASKS_FORCE = "/f";
     private const string STRING_SCHTASKS_RUN_USER = "/ru";
-    private const string STRING_SCHTASKS_CREATE_ARGS_ONE = "/create /tn \"PrepareForGame\" /tr \"";
-    private const string STRING_SCHTASKS_CREATE_ARGS_TWO = "PrepareForGame.exe";
+    private const string STRING_SCHTASKS_CREATE_ARGS_ONE = "/create /tn \"PrepareForGame\" /tr \"\\\"";
+    private const string STRING_SCHTASKS_CREATE_ARGS_TWO = "PrepareForGame.exe\\\"";
     private const string STRING_SCHTASKS_CREATE_ARGS_THREE = "\" /sc onlogon /rl highest /f";
     private const string STRING_SCHTASKS_DELETE_ARGS = "/delete /tn \"PrepareForGame\" /f";
     private const string STRING_SERVICEHELPER = "ServiceHelper";
@@ -723,9 +723,9 @@ namespace PrepareForGame
       // Utility variables.
       string sStart = string.Empty;
       string sOption = string.Empty;
-      // Built from the working directory, not the executable's folder. The scheduled task command
-      // is built from this path, so the tool must be started from its own folder.
-      string sBaseDirectory = System.Environment.CurrentDirectory + Program.CHAR_BACKSLASH;
+      // The executable's folder, whatever the working directory. The scheduled task command is
+      // built from this path.
+      string sBaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
       string sArguments = string.Empty;
       string sServicesPath = string.Empty;
       string sInfo;

@@ -47,7 +47,8 @@ namespace PrepareForGame.Tests
       var oSaved = Host.Values(oHost.CurrentUser(Host.SETTINGS + @"\Services\Windows"));
       Assert.Equal(("2", "3", "3", "4"), (oSaved["spooler"], oSaved["fax"], oSaved["bthserv"], oSaved["mapsbroker"]));
       string sTask = oHost.Record("tasks/PrepareForGame");
-      Assert.Contains("command: " + oHost.WorkDir + @"\PrepareForGame.exe /v" + "\n", sTask);
+      // The executable's own path, quoted, whatever the working folder.
+      Assert.Contains("command: \"" + oHost.Exe + "\" /v\n", sTask);
       Assert.Contains("trigger: onlogon", sTask);
       Assert.Contains("user: gamer", sTask);
       // The gaming list's modes, and Disabled for a service it does not name.
@@ -111,7 +112,7 @@ namespace PrepareForGame.Tests
       // A process that is not excluded, started inside the host's PID namespace, and the short
       // ones it keeps starting, which end between the pass's listing and its reading of names.
       string sLoop = "while :; do sleep 0.01 & done; : " + Environment.ProcessId;
-      Host.Run oRun = oHost.Start("bash", "-c", "bash -c '" + sLoop + "' & exec mono \"$0\"", Host.Exe);
+      Host.Run oRun = oHost.Start("bash", "-c", "bash -c '" + sLoop + "' & exec mono \"$0\"", oHost.Exe);
       oRun.WaitFor(() => oHost.Record("tasks/PrepareForGame") == string.Empty
                          && Stops(oHost).Length == 7);
       Assert.DoesNotContain(Directory.GetDirectories("/proc"), d => File.Exists(d + "/cmdline") && File.ReadAllText(d + "/cmdline") == "bash\0-c\0" + sLoop + "\0");

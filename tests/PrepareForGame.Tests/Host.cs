@@ -11,7 +11,8 @@ namespace PrepareForGame.Tests
 {
   /// <summary>
   /// One stand-in Windows host (stubs/host) with a HOME, state folder and working folder of its own,
-  /// on which the built program runs with mono, the way the README starts it.
+  /// on which the built program runs with mono, the way the README starts it, from a copy in a
+  /// folder whose name has a space, away from the working folder.
   /// </summary>
   sealed class Host : IDisposable
   {
@@ -23,7 +24,7 @@ namespace PrepareForGame.Tests
     static readonly string sRoot = FindRoot();
     readonly string sBase = Directory.CreateTempSubdirectory("pfg-").FullName;
 
-    public static string Exe => Path.Combine(sRoot, "src/bin/Debug/net48/PrepareForGame.exe");
+    public string Exe => Path.Combine(sBase, "Game Tools", "PrepareForGame.exe");
 
     public string Home => Path.Combine(sBase, "home");
     public string State => Path.Combine(sBase, "host");
@@ -33,6 +34,8 @@ namespace PrepareForGame.Tests
     public Host()
     {
       Directory.CreateDirectory(WorkDir);
+      Directory.CreateDirectory(Path.GetDirectoryName(Exe));
+      File.Copy(Path.Combine(sRoot, "src/bin/Debug/net48/PrepareForGame.exe"), Exe);
       // The host lays the machine's registry in its state folder on first use.
       Start("true").Finish();
     }
