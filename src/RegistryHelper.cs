@@ -189,7 +189,19 @@ namespace PrepareForGame
 
         public static String[] GetSubkeys(RootKey Key, String Subkey)
         {
-            return OpenKey(Key, Subkey, true).GetSubKeyNames();
+            // A missing key gives an empty array and sets ErrorOcurred, as GetValues does.
+            String[] aOutput = new String[0];
+            RegistryKey opened = OpenKey(Key, Subkey, true);
+            if (opened != null)
+            {
+                aOutput = opened.GetSubKeyNames();
+                opened.Close();
+            }
+            else
+            {
+                bErrorOcurred = true;
+            }
+            return aOutput;
         }
 
         public static Boolean ValueExists(RootKey Key, String Subkey, String Value)
