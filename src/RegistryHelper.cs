@@ -344,9 +344,16 @@ namespace PrepareForGame
                     break;
             }
             regProcess.StartInfo = regProcessStartInfo;
-            // The process is started and not waited on, so the hive file or restored key may not
-            // be complete when this returns, and reg's exit code is never read.
+            // reg is waited on, so the hive file or restored key is complete when this returns, and
+            // a failing exit code is left in the error state.
+            ResetError();
             regProcess.Start();
+            regProcess.WaitForExit();
+            if (regProcess.ExitCode != 0)
+            {
+                bErrorOcurred = true; nError = regProcess.ExitCode;
+            }
+            regProcess.Dispose();
         }
 
         private static String QuoteArgument(String Argument)

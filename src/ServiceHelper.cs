@@ -90,7 +90,7 @@ namespace PrepareForGame
             // For example, Stop on "Spooler" builds: stop "Spooler"
             netProcessStartInfo.Arguments += CHAR_SPACE + CHAR_QUOTE + ServiceName.Replace(CHAR_QUOTE, String.Empty) + CHAR_QUOTE;
             netProcess.StartInfo = netProcessStartInfo;
-            // Started and not waited on, as reg is.
+            // Started and not waited on.
             netProcess.Start();
         }
 

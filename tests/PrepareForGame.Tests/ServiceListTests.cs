@@ -10,8 +10,8 @@ namespace PrepareForGame.Tests
     public void AFirstStartRestoresTheListFromTheHive()
     {
       using Host oHost = new Host();
+      // Answered at once: the restore is complete before the menu, and an exit does not cut it.
       Host.Run oRun = oHost.StartProgram();
-      oRun.WaitFor(() => Host.Values(oHost.CurrentUser(Host.GAMING_LIST)).Count > 1);
       oRun.Send("2", "n");
       string sOutput = oRun.Finish().Output;
 
