@@ -480,11 +480,12 @@ namespace PrepareForGame
     /// <summary>
     /// Default exclusion list, comma separated. Entries are compared exactly against
     /// Process.ProcessName, which has no ".exe" suffix and is case sensitive. The program's own
-    /// name is included so the logon pass never kills itself.
+    /// name and its console host are included so the logon pass never kills itself or its window.
     /// </summary>
     private const string REGISTRY_PROGRAM_SETTING_VALUE_EXCLUDED_PROCESSES = "ApplicationFrameHost"
                                                                            + CHAR_COMMA + "audiodg"
                                                                            + CHAR_COMMA + "cmd"
+                                                                           + CHAR_COMMA + "conhost"
                                                                            + CHAR_COMMA + "csrss"
                                                                            + CHAR_COMMA + "dwm"
                                                                            + CHAR_COMMA + "explorer"

@@ -111,11 +111,16 @@ namespace PrepareForGame.Tests
       GoingToPlay(oHost);
       // A process that is not excluded, started inside the host's PID namespace, and the short
       // ones it keeps starting, which end between the pass's listing and its reading of names.
+      // And a console host, as the one that holds the program's window, which the pass keeps.
       string sLoop = "while :; do sleep 0.01 & done; : " + Environment.ProcessId;
-      Host.Run oRun = oHost.Start("bash", "-c", "bash -c '" + sLoop + "' & exec mono \"$0\"", oHost.Exe);
+      string sConsoleHost = Path.Combine(oHost.WorkDir, "conhost");
+      File.Copy("/bin/sleep", sConsoleHost);
+      Host.Run oRun = oHost.Start("bash", "-c", "\"$1\" 60 & bash -c '" + sLoop + "' & exec mono \"$0\"", oHost.Exe, sConsoleHost);
       oRun.WaitFor(() => oHost.Record("tasks/PrepareForGame") == string.Empty
                          && Stops(oHost).Length == 7);
-      Assert.DoesNotContain(Directory.GetDirectories("/proc"), d => File.Exists(d + "/cmdline") && File.ReadAllText(d + "/cmdline") == "bash\0-c\0" + sLoop + "\0");
+      Func<string, bool> Running = sCmdline => Directory.GetDirectories("/proc").Any(d => File.Exists(d + "/cmdline") && File.ReadAllText(d + "/cmdline") == sCmdline);
+      Assert.False(Running("bash\0-c\0" + sLoop + "\0"));
+      Assert.True(Running(sConsoleHost + "\060\0"));
       oRun.Send("");
       oRun.Finish();
 
