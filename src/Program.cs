@@ -2120,6 +2120,9 @@ namespace PrepareForGame
           // Log that the *ServiceHandle was acquired (although not necessary, it is a nice-to-know info).
           EventLogMessage = LOG_VERBOSE_SAVESERVICES_SAFEHANDLE_ACQUIRED;
 
+          // Release the handle, which was only taken to know the access right.
+          oHandle.Dispose();
+
           // Get the start mode.
           evStartMode = ServiceHelper.GetServiceStartMode(oController);
 
@@ -2157,6 +2160,9 @@ namespace PrepareForGame
           // Log the value was set.
           EventLogMessage = Program.LOG_VERBOSE_SAVESERVICES_REGISTRY_VALUE_SET;
         }
+
+        // Release the service controller.
+        oController.Close();
       }
 
       // Log the operation.
@@ -2528,6 +2534,9 @@ namespace PrepareForGame
               }
             }
 
+            // Release the service controller.
+            oController.Close();
+
             // Re-initialize the flag.
             bSet = false;
           }
@@ -2635,6 +2644,9 @@ namespace PrepareForGame
           ServiceHelper.ExecuteNetCommand(arrServices[i],
                                           ServiceHelper.NetCommand.Stop);
         }
+
+        // Release the service controller.
+        oServiceController.Close();
       }
 
       // Log the operation.

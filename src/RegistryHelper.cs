@@ -84,6 +84,7 @@ namespace PrepareForGame
                 }
                 sOutput = sOutput.Substring(0, sOutput.Length - 1);
             }
+            if (opened != null) opened.Close();
             return sOutput;
         }
 
@@ -95,6 +96,7 @@ namespace PrepareForGame
             {
                 // A missing key gives 0, the same as a key with no values.
                 iOutput = opened.ValueCount;
+                opened.Close();
             }
             return iOutput;
         }
@@ -126,6 +128,7 @@ namespace PrepareForGame
                 // ErrorMessage empty.
                 bErrorOcurred = true;
             }
+            if (opened != null) opened.Close();
             return sOutput;
         }
 
@@ -138,6 +141,7 @@ namespace PrepareForGame
             if (opened != null)
             {
                 aOutput = opened.GetValueNames();
+                opened.Close();
             }
             else
             {
@@ -160,7 +164,9 @@ namespace PrepareForGame
 
         public static Boolean SubkeyExists(RootKey Key, String Subkey)
         {
-            return (OpenKey(Key, Subkey, true) == null) ? false : true;
+            RegistryKey opened = OpenKey(Key, Subkey, true);
+            if (opened != null) opened.Close();
+            return (opened == null) ? false : true;
         }
 
         public static Boolean CreateSubkey(RootKey Key, String Subkey)
@@ -211,7 +217,9 @@ namespace PrepareForGame
             if (bExists)
             {
                 // A missing subkey counts as a missing value.
-                bExists = (OpenKey(Key, Subkey, true).GetValue(Value) == null) ? false : true;
+                RegistryKey opened = OpenKey(Key, Subkey, true);
+                bExists = (opened.GetValue(Value) == null) ? false : true;
+                opened.Close();
             }
             return bExists;
         }
@@ -235,6 +243,7 @@ namespace PrepareForGame
                         SetError(Error);
                     }
                 }
+                toDelete.Close();
             }
         }
 
@@ -253,6 +262,7 @@ namespace PrepareForGame
             else
             {
                 opened.SetValue(ValueName, Value, ValueKind);
+                opened.Close();
             }
         }
 

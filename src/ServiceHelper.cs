@@ -53,6 +53,7 @@ namespace PrepareForGame
             finally
             {
                 Marshal.FreeHGlobal(buffer);
+                handle.Dispose();
             }
         }
 
@@ -68,10 +69,13 @@ namespace PrepareForGame
         public static void ChangeStartMode(ServiceController Controller, ServiceStartMode StartMode)
         {
             // Only the start type changes; every other setting is left as it is.
-            if (!ChangeServiceConfig(Controller.ServiceHandle, SERVICE_NO_CHANGE, (UInt32)StartMode, SERVICE_NO_CHANGE,
-                                     null, null, IntPtr.Zero, null, null, null, null))
+            using (SafeHandle handle = Controller.ServiceHandle)
             {
-                throw new Win32Exception(Marshal.GetLastWin32Error());
+                if (!ChangeServiceConfig(handle, SERVICE_NO_CHANGE, (UInt32)StartMode, SERVICE_NO_CHANGE,
+                                         null, null, IntPtr.Zero, null, null, null, null))
+                {
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                }
             }
         }
 

@@ -54,6 +54,11 @@ namespace System.ServiceProcess
             throw AccessDenied();
         }
 
+        public void Close()
+        {
+            // No handle to the manager is ever opened here, so there is nothing to release.
+        }
+
         public void WaitForStatus(ServiceControllerStatus DesiredStatus, TimeSpan Timeout)
         {
             throw AccessDenied();
