@@ -912,7 +912,7 @@ namespace PrepareForGame
       switch (sStart)
       {
         // This is the first time/once the computer has been restored after playing.
-        case "0":
+        case NUMBER_ZERO:
 
           // Utility variables.
           bool bInvalidOption = true;
@@ -952,7 +952,7 @@ namespace PrepareForGame
           switch (sOption)
           {
             // The user is going to play.
-            case "1":
+            case NUMBER_ONE:
 
               // Save the current startup items.
               oPrepareForGame.WriteMessageToConsole(LOG_CONSOLE_SAVING_STARTUP_ITEMS);
@@ -974,7 +974,7 @@ namespace PrepareForGame
               // Set the new application mode.
               oProgramMode = ProgramMode.Gaming;
               // Persisted as the Startup DWord. The task at next logon then takes the "1" branch.
-              sStartOption = "1";
+              sStartOption = NUMBER_ONE;
 
               // Create the scheduled task that will start this application on every startup.
               oPrepareForGame.WriteMessageToConsole(LOG_CONSOLE_CREATING_SCHEDULED_TASK);
@@ -1014,7 +1014,7 @@ namespace PrepareForGame
               break;
 
             // The user wants to restore the original computer state.
-            case "2":
+            case NUMBER_TWO:
 
               // Show a message on the UI.
               oPrepareForGame.WriteMessageToConsole(LOG_CONSOLE_RESTORING_STARTUP_ITEMS);
@@ -1044,7 +1044,7 @@ namespace PrepareForGame
               break;
 
             // The user is willing to donate.
-            case "3":
+            case NUMBER_THREE:
 
               // Open the PayPal page and end.
               bOpenURLAndEnd = true;
@@ -1055,7 +1055,7 @@ namespace PrepareForGame
               break;
 
             // The user wants to report a bug or request a new feature.
-            case "4":
+            case NUMBER_FOUR:
 
               // Open the tickets page and end.
               bOpenURLAndEnd = true;
@@ -1152,7 +1152,7 @@ namespace PrepareForGame
           break;
 
         // This is not the first time the application is run, and we are now automatically configuring the system after the shutdown.
-        case "1":
+        case NUMBER_ONE:
 
           // Stopping the services.
           oPrepareForGame.WriteMessageToConsole(LOG_CONSOLE_STOPPING_SERVICES);
@@ -1835,7 +1835,7 @@ namespace PrepareForGame
           sSetting = Program.REGISTRY_PROGRAM_SETTING_STARTUP;
           evSetting = RegistryValueKind.DWord;
           // "0" makes the first launch show the menu.
-          sValue = "0";
+          sValue = NUMBER_ZERO;
 
           break;
       }
