@@ -729,11 +729,7 @@ namespace PrepareForGame
       string sBaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
       string sArguments = string.Empty;
       string sServicesPath = string.Empty;
-      string sInfo;
       int iWindowsMajorVer = 0;
-
-      // Get the assembly version.
-      sInfo = Assembly.GetExecutingAssembly().GetName().ToString();
 
       // Log identity information.
       oPrepareForGame.EventLogMessage = LOG_NORMAL_START_IDENTITY_INFO
@@ -1523,7 +1519,7 @@ namespace PrepareForGame
       string sPad = Program.NUMBER_ZERO + ToPad;
 
       // Shorten the string to 2 characters.
-      return sPad.Substring(sPad.Length - 2, 2).ToString();
+      return sPad.Substring(sPad.Length - 2, 2);
     }
 
     /// <summary>
@@ -1537,7 +1533,7 @@ namespace PrepareForGame
       string sReturn = ToQuote;
 
       // If the string contains a space wrap it in double-quotes.
-      if (ToQuote.IndexOf(" ".ToCharArray()[0]) >= 0)
+      if (ToQuote.IndexOf(' ') >= 0)
       {
         sReturn = "\"" + ToQuote + "\"";
       }
@@ -2710,7 +2706,7 @@ namespace PrepareForGame
             for (int i = 0; i < arrProcessesExcluded.Length; i++)
             {
               // Find the process in the array.
-              bFound = (sProcessName == arrProcessesExcluded[i].ToString());
+              bFound = (sProcessName == arrProcessesExcluded[i]);
 
               // Check whether the process was found.
               if(bFound)

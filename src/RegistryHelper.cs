@@ -166,7 +166,7 @@ namespace PrepareForGame
         {
             RegistryKey opened = OpenKey(Key, Subkey, true);
             if (opened != null) opened.Close();
-            return (opened == null) ? false : true;
+            return opened != null;
         }
 
         public static Boolean CreateSubkey(RootKey Key, String Subkey)
@@ -218,7 +218,7 @@ namespace PrepareForGame
             {
                 // A missing subkey counts as a missing value.
                 RegistryKey opened = OpenKey(Key, Subkey, true);
-                bExists = (opened.GetValue(Value) == null) ? false : true;
+                bExists = opened.GetValue(Value) != null;
                 opened.Close();
             }
             return bExists;
